@@ -1,0 +1,29 @@
+using UnityEngine;
+
+namespace Core
+{
+    /// <summary>
+    /// The one T in the scene, or a new GameObject carrying T; kept across scene loads.
+    /// </summary>
+    public class PersistentSingleton<T> : MonoBehaviour where T : Component
+    {
+        protected static T _instance;
+
+        public static T Instance
+        {
+            get
+            {
+                if (_instance == null)
+                {
+                    _instance = FindObjectOfType<T>();
+                    if (_instance == null)
+                    {
+                        _instance = new GameObject(typeof(T).Name).AddComponent<T>();
+                    }
+                    DontDestroyOnLoad(_instance.gameObject);
+                }
+                return _instance;
+            }
+        }
+    }
+}
