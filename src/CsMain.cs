@@ -20,6 +20,7 @@ public class CsMain : MonoBehaviour
 	private LuaFunction lateUpdateCall = null;
 	private LuaFunction appFocusCall = null;
     private LuaFunction appPauseCall = null;
+    private TouchManager touchManager = new TouchManager();
     static CsMain instance = null;
 
     private static string go_name = "_leomain";
@@ -175,6 +176,7 @@ public class CsMain : MonoBehaviour
         appFocusCall = luaEnv.Global.Get<LuaFunction>("onapplicationfocus_lua");
 		
         appPauseCall = luaEnv.Global.Get<LuaFunction>("onapplicationpause_lua");
+        touchManager.Init();
     }
 	
 	
@@ -184,6 +186,7 @@ public class CsMain : MonoBehaviour
         if(isStart)
         {
             XSocketManager.Instance.updateProcess();
+            touchManager.Update();
             if(updateCall != null)
                 updateCall.Call(Time.deltaTime);
             if(PingServerManager.Instance.isPinging)

@@ -17,6 +17,7 @@ public class FlyItemInterface : MonoBehaviour {
     
     // Use this for initialization
     void Start () {	
+        if (luaGlobalFun == null) { luaGlobalFun = LuaEnvSingleton.Instance.Global.Get<LuaFunction>("HideFlyItemObjsByQuality_CsharpCall"); }
 	}
 
 
