@@ -7,7 +7,6 @@ namespace XLua
     public enum GenFlag
     {
         No = 0,
-        GCOptimize = 1,
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
