@@ -145,7 +145,6 @@ namespace UnityEngine.UI
         private RectTransform NewItem(int index, int at)
         {
             GameObject go = Object.Instantiate(template);
-            go.name = template.name + " " + index;
             RectTransform item = go.transform as RectTransform;
             item.SetParent(content);
             go.SetActive(true);
