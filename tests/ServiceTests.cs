@@ -93,7 +93,9 @@ public class ServiceTests
         LuaEnv env = Env();
         Umeng.Analytics.Asked.Clear();
         string shot = Application.persistentDataPath + "/shot.png";
-        env.Global.Set("attrs", new Umeng.JSONObject());
+        Umeng.JSONObject attrs = new Umeng.JSONObject();
+        attrs.Add("item", "gem");
+        env.Global.Set("attrs", attrs);
         env.DoString(@"shares, auths = {}, {}
             local S = CS.XSocialWaper
             S.directShare(2, 'http://t', 'title', 'content', 'shot.png', function(code, msg) shares[#shares + 1] = code .. ' ' .. msg end)
@@ -106,7 +108,7 @@ public class ServiceTests
         Assert.Equal(new[] { "shot.png" }, Host.Screenshots);
         Assert.Equal("2 -1 no social service here|7 -1 no social service here", env.DoString("return table.concat(auths, '|')")[0]);
         Assert.Equal(new[] { "UMSocial.Authorize WEIXIN", "UMSocial.Authorize FACEBOOK", "SetUserLevel 12", "StartLevel d1",
-            "FinishLevel d1", "Event ev", "Event buy {}" }, Umeng.Analytics.Asked);
+            "FinishLevel d1", "Event ev", "Event buy {\"item\":\"gem\"}" }, Umeng.Analytics.Asked);
         Umeng.Analytics.Asked.Clear();
 
         // The share goes out only after more than 0.5 s of frames.

@@ -3,7 +3,7 @@
 namespace com.adjust.sdk
 {
     public enum AdjustEnvironment { Sandbox, Production }
-    public enum AdjustLogLevel { Verbose, Debug, Info, Warn, Error, Assert, Suppress }
+    public enum AdjustLogLevel { Verbose, Suppress }
 
     public class AdjustConfig
     {

@@ -6,15 +6,12 @@ namespace GooglePlayGames
     public class PlayGamesPlatform
     {
         static PlayGamesPlatform instance;
-        readonly BasicApi.PlayGamesClientConfiguration configuration;
-
-        PlayGamesPlatform(BasicApi.PlayGamesClientConfiguration configuration) { this.configuration = configuration; }
 
         public static bool DebugLogEnabled { get; set; }
 
         public static void InitializeInstance(BasicApi.PlayGamesClientConfiguration configuration)
         {
-            instance = new PlayGamesPlatform(configuration);
+            instance = new PlayGamesPlatform();
             UnityEngine.Debug.Log("[PlayGames] InitializeInstance requestIdToken=" + configuration.IsRequestingIdToken);
         }
 
@@ -30,16 +27,7 @@ namespace GooglePlayGames
 
     public class PlayGamesUserProfile
     {
-        public string userName { get; private set; }
-        public string id { get; private set; }
-        public string AvatarURL { get; private set; }
-
-        internal PlayGamesUserProfile(string displayName, string playerId, string avatarUrl)
-        {
-            userName = displayName;
-            id = playerId;
-            AvatarURL = avatarUrl;
-        }
+        internal PlayGamesUserProfile(string displayName, string playerId, string avatarUrl) { }
     }
 }
 

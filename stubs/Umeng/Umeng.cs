@@ -30,13 +30,12 @@ namespace Umeng
         public static void track(string eventName) { Analytics.Record("track " + eventName); }
     }
 
-    /// <summary>Event attributes: string keys with string or number values, written as JSON.</summary>
+    /// <summary>Event attributes: string keys and values, written as JSON.</summary>
     public class JSONObject
     {
-        readonly List<KeyValuePair<string, object>> items = new List<KeyValuePair<string, object>>();
+        readonly List<KeyValuePair<string, string>> items = new List<KeyValuePair<string, string>>();
 
-        public void Add(string key, string value) { items.Add(new KeyValuePair<string, object>(key, value)); }
-        public void Add(string key, double value) { items.Add(new KeyValuePair<string, object>(key, value)); }
+        public void Add(string key, string value) { items.Add(new KeyValuePair<string, string>(key, value)); }
 
         public override string ToString()
         {

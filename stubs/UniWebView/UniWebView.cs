@@ -12,8 +12,10 @@ public class UniWebView : MonoBehaviour
     public delegate bool ShouldCloseDelegate(UniWebView webView);
     public delegate void MessageReceivedDelegate(UniWebView webView, UniWebViewMessage message);
 
+#pragma warning disable 0067 // a browser would raise these: none here
     public event PageFinishedDelegate OnPageFinished;
     public event ShouldCloseDelegate OnShouldClose;
+#pragma warning restore 0067
     public event MessageReceivedDelegate OnMessageReceived;
 
     public Rect Frame { get; set; }
@@ -46,18 +48,14 @@ public class UniWebView : MonoBehaviour
 
 public struct UniWebViewMessage
 {
-    public string RawMessage { get; private set; }
-    public string Scheme { get; private set; }
     public string Path { get; private set; }
     public Dictionary<string, string> Args { get; private set; }
 
     public UniWebViewMessage(string rawMessage) : this()
     {
-        RawMessage = rawMessage;
         Args = new Dictionary<string, string>();
         int s = rawMessage.IndexOf("://", StringComparison.Ordinal);
         string rest = s < 0 ? rawMessage : rawMessage.Substring(s + 3);
-        Scheme = s < 0 ? "" : rawMessage.Substring(0, s);
         int q = rest.IndexOf('?');
         Path = Uri.UnescapeDataString(q < 0 ? rest : rest.Substring(0, q));
         if (q < 0) return;
