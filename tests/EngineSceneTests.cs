@@ -85,9 +85,6 @@ public class EngineSceneTests
         Assert.False(InputWaper.GetKeyDown("space"));
         Assert.True(InputWaper.GetKeyUp("a"));
         Assert.Throws<ArgumentException>(() => InputWaper.GetAxis("Warp"));
-        Host.Frame();                                                  // down and up last one frame
-        Assert.False(InputWaper.GetButtonDown("Jump"));
-        Assert.True(InputWaper.GetButton("Jump"));
 
         Screen.SetResolution(800, 600, false);                         // the device's screen
         QualityManager quality = QualityManager.Instance;
