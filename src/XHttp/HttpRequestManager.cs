@@ -17,7 +17,7 @@ namespace XHttp
         }
 
         /// <summary>
-        /// onProgress(state, percent, percent, 100) each frame while pending; then onError with the
+        /// onProgress(state, percent, percent, 100) each frame while pending and once done; then onError with the
         /// status, or onSuccess with the bytes.
         /// </summary>
         public void Get(string url, Action<RequestState> onSuccess, Action<RequestState> onError, Action<RequestState, int, long, long> onProgress, object userData)
@@ -31,13 +31,15 @@ namespace XHttp
         {
             WWW www = new WWW(url);
             state.wwwResponse = www;
-            while (!www.isDone)
+            while (true)
             {
                 if (onProgress != null)
                 {
                     int percent = (int)(www.progress * 100);
                     onProgress(state, percent, percent, 100);
                 }
+                if (www.isDone)
+                    break;
                 yield return null;
             }
 
