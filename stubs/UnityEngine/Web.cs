@@ -13,7 +13,7 @@ namespace UnityEngine
 {
     // A local path or file:// URL is read at once; http(s) is fetched in the background. A coroutine
     // that yields it resumes once it is done. On failure error is set and bytes and text are empty.
-    public class WWW : IDisposable
+    public class WWW
     {
         private static readonly HttpClient client = new HttpClient();
         private volatile bool done;
@@ -79,8 +79,6 @@ namespace UnityEngine
                 return Encoding.UTF8.GetString(b, skip, b.Length - skip);
             }
         }
-
-        public void Dispose() { }
     }
 
     public static class JsonUtility
