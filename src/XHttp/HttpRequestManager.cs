@@ -33,12 +33,14 @@ namespace XHttp
             state.wwwResponse = www;
             while (true)
             {
+                // isDone is read first, so the last report, once done, gives the full progress.
+                bool done = www.isDone;
                 if (onProgress != null)
                 {
                     int percent = (int)(www.progress * 100);
                     onProgress(state, percent, percent, 100);
                 }
-                if (www.isDone)
+                if (done)
                     break;
                 yield return null;
             }
