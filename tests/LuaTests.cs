@@ -11,16 +11,10 @@ using Wraper;
 using XLua;
 using XMiniMap;
 using Xunit;
+using static TestLua;
 
 public class LuaTests
 {
-    static LuaEnv Env()
-    {
-        LuaEnv env = LuaEnvSingleton.Instance;
-        CsMain.GetInstance().luaEnv = env;
-        return env;
-    }
-
     static string Run(LuaEnv env, string chunk)
     {
         object[] r = env.DoString(chunk);

@@ -6,16 +6,10 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using XLua;
 using Xunit;
+using static TestLua;
 
 public class ServiceTests
 {
-    static LuaEnv Env()
-    {
-        LuaEnv env = LuaEnvSingleton.Instance;
-        CsMain.GetInstance().luaEnv = env;
-        return env;
-    }
-
     [Fact]
     public void Purchases_InitOnceThenOneUnpaidOrApprovedPurchaseAtATime()
     {
