@@ -125,18 +125,23 @@ public class ServiceTests
     }
 
     [Fact]
-    public void GameCenter_RefusedSignInAnswersOnce_LaterVerifyMessagesAreIgnored()
+    public void GameCenter_VerifyMessageOrRefusalCompletesThePendingLoginOnce()
     {
         Host.Reset();
         List<string> got = new List<string>();
         GameCenterManager gc = GameCenterManager.Instance;
         gc.authenticateAndVerify((ok, msg) => got.Add(ok + " " + msg));
-        Assert.Equal(new[] { "False 授权失败" }, got);
-
+        Assert.Empty(got);
+        Host.Send(gc.gameObject, "IOSGameGameCenterVerifyInfo", "info");
+        Host.Frame();
         Host.Send(gc.gameObject, "IOSGameGameCenterVerifySuccess", "late");
-        Host.Send(gc.gameObject, "IOSGameGameCenterVerifyInfo", "late");
+        Assert.Equal(new[] { "True info" }, got);
+
+        got.Clear();
+        gc.authenticateAndVerify((ok, msg) => got.Add(ok + " " + msg));
+        Host.Frame();
         Host.Send(gc.gameObject, "IOSGameGameCenterVerifyFail", "late");
-        Assert.Single(got);
+        Assert.Equal(new[] { "False 授权失败" }, got);
     }
 
     [Fact]

@@ -34,6 +34,8 @@ namespace UnityEngine
         internal static readonly List<GameObject> scene = new List<GameObject>();
         internal static double clock;
         private static readonly List<KeyValuePair<Object, double>> pending = new List<KeyValuePair<Object, double>>();
+        // Platform answers (sign-in) that come on the next frame.
+        internal static readonly List<Action> answers = new List<Action>();
         private static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
 
         /// <summary>One frame: Start where due, Update, coroutine steps, LateUpdate, then the destroys due.</summary>
@@ -43,6 +45,9 @@ namespace UnityEngine
             clock += Time.deltaTime;
             Time.time = (float)clock;
             Time.frameCount++;
+            Action[] due = answers.ToArray();
+            answers.Clear();
+            foreach (Action answer in due) answer();
             List<MonoBehaviour> list = new List<MonoBehaviour>();
             foreach (GameObject go in scene)
                 foreach (Component c in go.comps)
@@ -82,6 +87,7 @@ namespace UnityEngine
                 if (go.transform.parentT == null) DestroyNow(go);
             scene.Clear();
             pending.Clear();
+            answers.Clear();
             clock = 0;
             Time.time = Time.deltaTime = 0;
             Time.frameCount = 0;

@@ -268,7 +268,8 @@ namespace UnityEngine
         public AddComponentMenu(string menuName, int order = 0) { }
     }
 
-    // No Game Center here: nobody signs in.
+    // No Game Center here: nobody signs in. The refusal comes on the next frame, as a platform's
+    // answer would.
     public static class Social
     {
         public static readonly LocalUser localUser = new LocalUser();
@@ -280,7 +281,7 @@ namespace UnityEngine
         public string id { get { return ""; } }
         public bool underage { get { return false; } }
         public bool authenticated { get { return false; } }
-        public void Authenticate(Action<bool> callback) { callback(false); }
+        public void Authenticate(Action<bool> callback) { Host.answers.Add(() => callback(false)); }
     }
 
     public sealed class AndroidJavaException : Exception
