@@ -16,7 +16,7 @@ public class FadeWaper : Singleton<FadeWaper> {
         /// <summary>
         /// Each frame t rises by deltaTime / duration. For example, duration 0.5 at 60 fps adds
         /// about 0.033 per frame, so the fade takes roughly 30 frames. With duration 0, t becomes
-        /// infinite after the first frame, so only the t = 0 value is set.
+        /// infinite after the first frame, so the t = 0 value is followed by the target.
         /// </summary>
         private static IEnumerator FadeToFloatCor(Material m, string floatName, float duration, float source, float target)
         {
@@ -38,6 +38,7 @@ public class FadeWaper : Singleton<FadeWaper> {
                 yield return null;
                 t += Time.deltaTime / duration;
             }
+            m.SetFloat(floatName, target);
         }
         //材料的颜色从A过渡到B
         public void FadeToColor(Material material, string colorName, float duration, Color source, Color target)
@@ -63,6 +64,7 @@ public class FadeWaper : Singleton<FadeWaper> {
                 yield return null;
                 t += Time.deltaTime / duration;
             }
+            m.SetColor(colorName, new Color(target.r, target.g, target.b, source.a));
         }
 
         public void FadeColor(Material material, string colorName, float duration, Color source, Color target)

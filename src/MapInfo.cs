@@ -164,14 +164,14 @@ public class MapInfo : MonoBehaviour {
     }
 
     /// <summary>
-    /// Centre of column x, measured from zero without the map offset: gridSize 2, column 3 gives 7.
+    /// Centre of column x, from the map offset: gridSize 2, column 3 gives offset + 7.
     /// </summary>
     public float getWorldXByGridX (int x) {
-        return x * gridSize + gridSize / 2;
+        return x * gridSize + gridSize / 2 + transform.position.x;
     }
 
     public float getWorldZByGridY (int y) {
-        return y * gridSize + gridSize / 2;
+        return y * gridSize + gridSize / 2 + transform.position.z;
     }
 
     public int getGridXByIndex (int index) {

@@ -33,18 +33,15 @@ public class EngineSceneTests
         Host.Frame();
         Assert.Equal(Mathf.SmoothStep(0, 10, 1f / 15), m.GetFloat("_Alpha"), 4);
         Host.Frames(20);
-        float end = m.GetFloat("_Alpha");
-        Assert.InRange(end, 9.8f, 10f);
+        Assert.Equal(10f, m.GetFloat("_Alpha"));                            // ends on the target
 
         Color from = new Color(0, 0, 0, 0.3f), to = new Color(1, 0.5f, 1, 1);
         FadeWaper.Instance.FadeToColor(m, "_Tint", 0.5f, from, to);
         FadeWaper.Instance.FadeColor(m, "_Back", 0.5f, from, to);
         Assert.Equal(new Color(1, 0.5f, 1, 0.3f), m.GetColor("_Back"));  // runs from target to source
         Host.Frames(20);
-        Assert.InRange(m.GetColor("_Tint").r, 0.98f, 1f);
-        Assert.Equal(0.3f, m.GetColor("_Tint").a);                          // alpha stays the source's
+        Assert.Equal(new Color(1, 0.5f, 1, 0.3f), m.GetColor("_Tint"));    // alpha stays the source's
         Assert.Equal(from, m.GetColor("_Back"));                             // ends on the source exactly
-        Assert.Equal(end, m.GetFloat("_Alpha"));
 
         Image img = new GameObject("img").AddComponent<Image>();
         FadeWaper.Instance.FadeColorImage(img, 0.5f, Color.red, Color.blue);
@@ -96,10 +93,9 @@ public class EngineSceneTests
         Assert.Equal(3, QualitySettings.GetQualityLevel());
         quality.SetQuality(1);
         Assert.Equal(2, QualitySettings.GetQualityLevel());
-        Screen.width = 1024;
+        Screen.SetResolution(600, 800, false);                         // the screen turned
         quality.SetDefaultResolution();
-        Assert.Equal(new[] { 1024, 600 }, new[] { quality.DefaultScreenWidth, quality.DefaultScreenHeight });
-        Assert.Equal(new[] { 1024, 600 }, new[] { Screen.width, Screen.height });
+        Assert.Equal(new[] { 800, 600 }, new[] { Screen.width, Screen.height });
         Assert.False(Screen.fullScreen);
     }
 

@@ -47,8 +47,9 @@ public class EngineTests
         Assert.Equal(2, map.getGridXByIndex(13));
         Assert.Equal(3, map.getGridYByIndex(13));
         Assert.Equal(13, map.getIndexByGridYX(3, 2));
-        Assert.Equal(7f, map.getWorldXByGridX(3));
-        Assert.Equal(3f, map.getWorldZByGridY(1));
+        Assert.Equal(17f, map.getWorldXByGridX(3));               // from the offset
+        Assert.Equal(23f, map.getWorldZByGridY(1));
+        Assert.Equal(3, map.getGridXByWorldX(map.getWorldXByGridX(3)));
         Assert.Equal(2, map.getGridXByWorldX(15));
         Assert.Equal(3, map.getGridYByWorldZ(27.9f));
         Assert.Equal(0, map.getGridXByWorldX(8.5f));              // truncates toward zero

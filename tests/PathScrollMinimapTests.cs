@@ -7,13 +7,13 @@ using Xunit;
 
 public class PathScrollMinimapTests
 {
-    // 5 x 5 cells of 3 world units; column 2 blocked on rows 0-3 (index = x * 5 + y).
-    static MapInfo MakeMap()
+    // 5 x 5 cells of 3 world units at (100, 200) or the origin; column 2 blocked on rows 0-3 (index = x * 5 + y).
+    static MapInfo MakeMap(string x = "100", string z = "200")
     {
         GameObject go = new GameObject("map");
         go.SetActive(false);
         MapInfo map = go.AddComponent<MapInfo>();
-        map.mapInfoCfg = new TextAsset("{\"mapGridX\":\"5\",\"mapGridY\":\"5\",\"mapGridSize\":\"3\",\"mapOffsetX\":\"0\",\"mapOffsetY\":\"0\",\"unableGrids\":[\"10\",\"11\",\"12\",\"13\"]}");
+        map.mapInfoCfg = new TextAsset("{\"mapGridX\":\"5\",\"mapGridY\":\"5\",\"mapGridSize\":\"3\",\"mapOffsetX\":\"" + x + "\",\"mapOffsetY\":\"" + z + "\",\"unableGrids\":[\"10\",\"11\",\"12\",\"13\"]}");
         go.SetActive(true);
         return map;
     }
@@ -32,11 +32,11 @@ public class PathScrollMinimapTests
         MakeMap();
         PathManager pm = PathManager.Instance;
         Host.Frame();
-        pm.findPath(1, 10, 13, 10);
+        pm.findPath(101, 210, 113, 210);
         // Cell (0, 3) to (4, 3), over the wall's end through (2, 4); y holds world z.
-        Assert.Equal(new List<Vector3> { new Vector3(4.5f, 10.5f, 0), new Vector3(7.5f, 13.5f, 0), new Vector3(10.5f, 10.5f, 0), new Vector3(13.5f, 10.5f, 0) }, Walk(pm));
-        // Exhausted: grid (-1, -1) in world units.
-        Assert.Equal(new Vector3(-1.5f, -1.5f, 0), pm.nextPos());
+        Assert.Equal(new List<Vector3> { new Vector3(104.5f, 210.5f, 0), new Vector3(107.5f, 213.5f, 0), new Vector3(110.5f, 210.5f, 0), new Vector3(113.5f, 210.5f, 0) }, Walk(pm));
+        // Exhausted: the end value (-1, -1).
+        Assert.Equal(new Vector3(-1, -1, 0), pm.nextPos());
     }
 
     [Fact]
@@ -46,17 +46,17 @@ public class PathScrollMinimapTests
         MakeMap();
         PathManager pm = PathManager.Instance;
         Host.Frame();
-        pm.findPath(1, 1, 1, 13);
-        Assert.Equal(new Vector3(1.5f, 4.5f, 0), pm.nextPos());
-        pm.findPath(7, 7, 8, 8);
-        Assert.Equal(new Vector3(1.5f, 7.5f, 0), pm.nextPos());
+        pm.findPath(101, 201, 101, 213);
+        Assert.Equal(new Vector3(101.5f, 204.5f, 0), pm.nextPos());
+        pm.findPath(107, 207, 108, 208);
+        Assert.Equal(new Vector3(101.5f, 207.5f, 0), pm.nextPos());
     }
 
     [Fact]
     public void PathTestAsksForItsPath()
     {
         Host.Reset();
-        MakeMap();
+        MakeMap("0", "0");
         PathManager pm = PathManager.Instance;
         Host.Frame();
         new GameObject("test").AddComponent<PathTest>();

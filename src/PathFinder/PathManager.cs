@@ -33,8 +33,8 @@ namespace PathFinder {
             // component.
             if (mapInfo == null) return new Vector2(-1, -1);
             Vector2 grid = pathFinder.nextPathPoint();
-            // An exhausted path gives grid (-1, -1), which becomes -gridSize / 2 here rather than
-            // -1.
+            // An exhausted path gives (-1, -1), returned as it is.
+            if (grid.x == -1 && grid.y == -1) return grid;
             Vector2 pos = new Vector2(mapInfo.getWorldXByGridX((int) grid.x), mapInfo.getWorldZByGridY((int) grid.y));
             return pos;
         }

@@ -41,10 +41,7 @@ namespace Wraper
         /// </summary>
         public void SetDefaultResolution()
         {
-            // Re-reads the current screen size and applies it again, keeping the current
-            // fullscreen mode.
-            DefaultScreenWidth = Screen.width;
-            DefaultScreenHeight = Screen.height;
+            // Applies the size recorded in Start, keeping the current fullscreen mode.
             Screen.SetResolution(DefaultScreenWidth, DefaultScreenHeight, Screen.fullScreen);
         }
     }
