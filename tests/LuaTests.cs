@@ -6,6 +6,7 @@ using BehaviorDesigner.Runtime.Tasks;
 using brarevel.ExComponent;
 using Core.Resource;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Wraper;
 using XLua;
@@ -377,6 +378,28 @@ public class LuaTests
         Assert.Equal("false invalid arguments to UnityEngine.Ping constructor! 6",
             Run(env, "local ok, e = pcall(CS.UnityEngine.Ping, {}) return tostring(ok) .. ' ' .. e .. ' ' .. CS.BitWaper.xor(3, 5)"));
         Assert.Throws<LuaException>(() => env.DoString("error('plain')"));
+        Assert.Equal("ok", Run(env, "return 'ok'"));
+    }
+
+    [Fact]
+    public void TypesWithoutWrap_ReachedByReflection()
+    {
+        Host.Reset();
+        LuaEnv env = Env();
+        Host.Axes["Horizontal"] = 0.25f;
+        Material m = new GameObject("r").AddComponent<MeshRenderer>().material;
+        env.Global.Set("mat", m);
+        Assert.Equal(0.25, env.DoString("return CS.InputWaper.GetAxis('Horizontal')")[0]);
+        env.DoString("CS.FadeWaper.Instance:FadeToFloat(mat, '_Alpha', 0.25, 2, 8)");
+        Host.Frames(10);
+        Assert.Equal(8f, m.GetFloat("_Alpha"));
+
+        env.DoString("clicks = 0 b = CS.UnityEngine.GameObject('b') b:SetOnClickListener(function(d) clicks = clicks + 1 end)");
+        ExecuteEvents.Execute(env.Global.Get<GameObject>("b"), new PointerEventData(null), ExecuteEvents.pointerClickHandler);
+        Assert.Equal(1L, env.Global.Get<long>("clicks"));
+
+        LuaException e = Assert.Throws<LuaException>(() => env.DoString("CS.InputWaper.GetAxis(1, 2)"));
+        Assert.Contains("invalid arguments to InputWaper.GetAxis", e.Message);
         Assert.Equal("ok", Run(env, "return 'ok'"));
     }
 }

@@ -1,6 +1,7 @@
-// Stands in for xLua's LuaEnv: one Lua 5.4 state (KeraLua) with the CS table of registered types,
-// builtin modules, custom loaders that require asks before Lua's own searchers, and protected calls
-// whose Lua errors reach the C# caller as LuaException.
+// Stands in for xLua's LuaEnv: one Lua 5.4 state (KeraLua) with the CS table of types (registered
+// wraps, or found by name and reached by reflection), builtin modules, custom loaders that require
+// asks before Lua's own searchers, and protected calls whose Lua errors reach the C# caller as
+// LuaException.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -55,7 +56,20 @@ function H.objmeta(mt, methods, getters, setters, name, gc)
         s(o, v)
     end
 end
-local CS = {}
+-- A namespace table asks C# for the type of each name it lacks; a name that is not a type gives a
+-- namespace table.
+local nsmeta = {}
+local function namespace(fqn) return setmetatable({['.fqn'] = fqn}, nsmeta) end
+function nsmeta.__index(t, k)
+    if type(k) ~= 'string' then return nil end
+    local fqn = rawget(t, '.fqn')
+    local name = fqn and (fqn .. '.' .. k) or k
+    if H.findtype(name) then return rawget(t, k) end
+    local n = namespace(name)
+    rawset(t, k, n)
+    return n
+end
+local CS = namespace(nil)
 _G.CS = CS
 function H.classmeta(cls, mt, getters, setters, name)
     mt.__index = function(t, k)
@@ -69,11 +83,12 @@ function H.classmeta(cls, mt, getters, setters, name)
         s(v)
     end
     setmetatable(cls, mt)
-    local t, key = CS, nil
+    local t, key, fqn = CS, nil, nil
     for part in string.gmatch(name, '[^%.]+') do
         if key ~= nil then
+            fqn = fqn and (fqn .. '.' .. key) or key
             local n = rawget(t, key)
-            if n == nil then n = {} rawset(t, key, n) end
+            if n == nil then n = namespace(fqn) rawset(t, key, n) end
             t = n
         end
         key = part

@@ -1,6 +1,6 @@
 // Stands in for xLua's ObjectTranslator and ObjectTranslatorPool: moves values between C# and Lua.
 // C# objects cross as userdata carrying an id, with the members of their type's registered wrap
-// (or of the nearest registered base type); the generated part (src/XLua) adds typed pushes and the
+// (or, with none, its members by reflection); the generated part (src/XLua) adds typed pushes and the
 // wraps.
 using System;
 using System.Collections.Generic;
@@ -21,7 +21,6 @@ namespace XLua
         int nextId = 1;
         int cacheRef;
         readonly Dictionary<Type, int> typeMetas = new Dictionary<Type, int>();
-        readonly Dictionary<Type, int> metaOfType = new Dictionary<Type, int>();
         readonly Dictionary<Type, Action<IntPtr, object>> customPush = new Dictionary<Type, Action<IntPtr, object>>();
         readonly Dictionary<Type, Func<IntPtr, int, object>> customGet = new Dictionary<Type, Func<IntPtr, int, object>>();
         readonly Dictionary<Type, LuaTypes> customLuaType = new Dictionary<Type, LuaTypes>();
@@ -47,9 +46,10 @@ namespace XLua
             s.SetField(-2, "__mode");
             s.SetMetaTable(-2);
             cacheRef = s.Ref(LuaRegistry.Index);
-            // Objects of types with no wrap get object's metatable: no members.
-            Utils.BeginObjectRegister(typeof(object), L, this, 0, 0, 0, 0, -1);
-            Utils.EndObjectRegister(typeof(object), L, this, null, null, null, null, null);
+            s.GetField((int)LuaRegistry.Index, "xlua_helper");
+            PushCSFunction(L, FindType);
+            s.SetField(-2, "findtype");
+            s.Pop(1);
             RegisterGenerated(L);
         }
 
@@ -115,6 +115,7 @@ namespace XLua
 
         void PushObject(KLua s, object o, Type type)
         {
+            int meta = MetaOf(s.Handle, type);
             s.CheckStack(4);
             s.RawGetInteger(LuaRegistry.Index, cacheRef);
             int id;
@@ -134,27 +135,19 @@ namespace XLua
                 objectIds[o] = id;
             }
             Marshal.WriteInt32(s.NewUserData(4), id);
-            s.RawGetInteger(LuaRegistry.Index, MetaOf(type));
+            s.RawGetInteger(LuaRegistry.Index, meta);
             s.SetMetaTable(-2);
             s.PushCopy(-1);
             s.RawSetInteger(-3, id);
             s.Remove(-2);
         }
 
-        int MetaOf(Type type)
+        /// <summary>The metatable of the type's wrap, or of its members by reflection when it has none.</summary>
+        int MetaOf(IntPtr L, Type type)
         {
-            int meta;
-            if (metaOfType.TryGetValue(type, out meta))
-                return meta;
-            for (Type t = type; t != null; t = t.BaseType)
-            {
-                if (typeMetas.TryGetValue(t, out meta))
-                    break;
-            }
-            if (meta == 0)
-                meta = typeMetas[typeof(object)];
-            metaOfType[type] = meta;
-            return meta;
+            if (!typeMetas.ContainsKey(type))
+                RegisterObjectByReflection(type, L);
+            return typeMetas[type];
         }
 
         /// <summary>__gc of the userdata: the object goes once no userdata carries it.</summary>
@@ -241,6 +234,8 @@ namespace XLua
                 try { return get(luaEnv.L, -1); }
                 finally { luaEnv.state.Pop(1); }
             }
+            if (o is LuaTable && type.IsArray)
+                return ToArray((LuaTable)o, type.GetElementType());
             if (o is LuaFunction && typeof(Delegate).IsAssignableFrom(type))
                 return ((LuaFunction)o).ToDelegate(type);
             if (type.IsEnum && (o is long || o is double))
@@ -252,7 +247,11 @@ namespace XLua
 
         public bool Assignable<T>(IntPtr L, int index)
         {
-            Type type = typeof(T);
+            return Assignable(L, index, typeof(T));
+        }
+
+        internal bool Assignable(IntPtr L, int index, Type type)
+        {
             LuaTypes luaType = LuaDLL.Lua.lua_type(L, index);
             LuaTypes wanted;
             if (customLuaType.TryGetValue(type, out wanted) && luaType == wanted)
@@ -271,7 +270,7 @@ namespace XLua
                 case LuaTypes.LUA_TBOOLEAN:
                     return type == typeof(bool) || type == typeof(object);
                 case LuaTypes.LUA_TTABLE:
-                    return !customLuaType.ContainsKey(type) && type.IsAssignableFrom(typeof(LuaTable));
+                    return !customLuaType.ContainsKey(type) && (type.IsAssignableFrom(typeof(LuaTable)) || type.IsArray);
                 case LuaTypes.LUA_TFUNCTION:
                     return type.IsAssignableFrom(typeof(LuaFunction)) || typeof(Delegate).IsAssignableFrom(type);
                 default:
@@ -301,7 +300,6 @@ namespace XLua
             luaEnv.ProtectedCall(L, 6, 0);
             s.PushCopy(top - 3);
             typeMetas[type] = s.Ref(LuaRegistry.Index);
-            metaOfType.Clear();
             s.SetTop(top - 4);
         }
 
