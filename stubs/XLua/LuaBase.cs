@@ -26,6 +26,25 @@ namespace XLua
         {
             LuaDLL.Lua.S(L).RawGetInteger(LuaRegistry.Index, luaReference);
         }
+
+        /// <summary>
+        /// Calls, protected, the runtime's helper of that name with this value and the arguments,
+        /// or with no helper this value itself; the results as C# values.
+        /// </summary>
+        protected object[] PCall(string helper, object[] args)
+        {
+            IntPtr L = luaEnv.L;
+            luaEnv.ReleaseRefs();
+            int oldTop = luaEnv.state.GetTop();
+            luaEnv.state.CheckStack(args.Length + 4);
+            luaEnv.PushHelper(L, "traceback");
+            if (helper != null)
+                luaEnv.PushHelper(L, helper);
+            Push(L);
+            foreach (object arg in args)
+                luaEnv.translator.Push(L, arg);
+            return luaEnv.PCallResults(oldTop, helper != null ? args.Length + 1 : args.Length);
+        }
     }
 
     public class LuaTable : LuaBase
@@ -34,28 +53,13 @@ namespace XLua
 
         public T Get<T>(object key)
         {
-            IntPtr L = luaEnv.L;
-            luaEnv.ReleaseRefs();
-            int oldTop = luaEnv.state.GetTop();
-            luaEnv.PushHelper(L, "traceback");
-            luaEnv.PushHelper(L, "get");
-            Push(L);
-            luaEnv.translator.Push(L, key);
-            object[] results = luaEnv.PCallResults(oldTop, 2);
+            object[] results = PCall("get", new[] { key });
             return (T)luaEnv.translator.ConvertTo(results.Length > 0 ? results[0] : null, typeof(T));
         }
 
         public void Set(object key, object value)
         {
-            IntPtr L = luaEnv.L;
-            luaEnv.ReleaseRefs();
-            int oldTop = luaEnv.state.GetTop();
-            luaEnv.PushHelper(L, "traceback");
-            luaEnv.PushHelper(L, "set");
-            Push(L);
-            luaEnv.translator.Push(L, key);
-            luaEnv.translator.Push(L, value);
-            luaEnv.PCallResults(oldTop, 3);
+            PCall("set", new[] { key, value });
         }
     }
 
@@ -65,17 +69,7 @@ namespace XLua
 
         public object[] Call(params object[] args)
         {
-            if (args == null)
-                args = new object[0];
-            IntPtr L = luaEnv.L;
-            luaEnv.ReleaseRefs();
-            int oldTop = luaEnv.state.GetTop();
-            luaEnv.state.CheckStack(args.Length + 4);
-            luaEnv.PushHelper(L, "traceback");
-            Push(L);
-            foreach (object arg in args)
-                luaEnv.translator.Push(L, arg);
-            return luaEnv.PCallResults(oldTop, args.Length);
+            return PCall(null, args ?? new object[0]);
         }
 
         object CallAs(Type returnType, object[] args)
