@@ -171,7 +171,7 @@ public class HotUpdateTests : IDisposable
     }
 
     [Fact]
-    public void BadMd5AndOutsidePathAreNotSaved()
+    public void BadMd5OutsidePathFailedSaveAndMissingListStopWithATip()
     {
         Host.Reset();
         string good = "good", evil = "evil";
@@ -185,10 +185,29 @@ public class HotUpdateTests : IDisposable
 
         Assert.True(RunUntil(() => asked.Contains("evil.txt" + Md5(evil)) && asked.Contains("brarevel/e.lu" + Md5(good))));
         Host.Frames(20);
+        Assert.True(RunUntil(() => ui.tipsGO.activeSelf));
+        Assert.Equal("请检查网络", ui.loadingInfo.text);
         Assert.False(File.Exists(Write("brarevel/e.lu")));
         Assert.False(File.Exists(Path.GetFullPath(Write("../../evil.txt"))));
         Assert.False(File.Exists(Write("v/version.txt")));
         Assert.False(Entered());
+
+        Host.Reset();
+        Put(Write("_inst"), "1");
+        Directory.CreateDirectory(Write("brarevel/e.lu"));              // the downloaded file can't be saved
+        served["v/version_file_list.json"] = List("brarevel/e.lu", Md5(good), "4");
+        served["brarevel/e.lu" + Md5(good)] = good;
+        StartUpdate(url);
+        Assert.True(RunUntil(() => ui.tipsGO.activeSelf));
+        Assert.Equal("请检查网络", ui.loadingInfo.text);
+        Assert.False(File.Exists(Write("v/version.txt")));
+        Assert.False(Entered());
+
+        Host.Reset();
+        served.Remove("v/version_file_list.json");
+        StartUpdate(url);
+        Assert.True(RunUntil(() => ui.tipsGO.activeSelf));
+        Assert.Equal("请检查网络", ui.loadingInfo.text);
     }
 
     [Fact]

@@ -41,6 +41,7 @@ namespace HotUpdate
         private int remote_version = 0;
         private int total_file_num = 0;
         private int cur_file_num = 0;
+        private int fail_file_num = 0;
 
         private long total_file_size = 0;
         private long cur_file_size = 0;
@@ -57,7 +58,7 @@ namespace HotUpdate
 
         private string getUrlTimeVersion()
         {
-            string now_ver = string.Format("{0:yyyymmddhhmmss}", DateTime.Now);
+            string now_ver = string.Format("{0:yyyyMMddHHmmss}", DateTime.Now);
             return "?v=" + now_ver;
         }
 
@@ -257,6 +258,10 @@ namespace HotUpdate
                         XDebug.Log("全部资源更新完成！"); 
                         updateCallBack();
                     }
+                    else if (cur_file_num + fail_file_num == total_file_num)
+                    {
+                        _onProgressCallBack(PROGRESS_TAG.NotNetwork, null);
+                    }
                     else
                     {
                         next_down(updateCallBack);
@@ -265,7 +270,13 @@ namespace HotUpdate
                 }
                 , (DownloadInfo info) =>
                 {
-                    next_down(updateCallBack);
+                    // A failed file ends the update with the network tip once every file is tried;
+                    // nothing is saved as current, so the next start downloads it again.
+                    fail_file_num++;
+                    if (cur_file_num + fail_file_num == total_file_num)
+                        _onProgressCallBack(PROGRESS_TAG.NotNetwork, null);
+                    else
+                        next_down(updateCallBack);
                     XDebug.LogError("更新文件失败：" + item.n);
 
                 }, (RequestState req, long currentSize, long totalSize) =>
@@ -407,7 +418,7 @@ namespace HotUpdate
                                     callback(temp_remote_version, temp_remote_list);
 
                                 }
-                                , null
+                                , (int info) => _onProgressCallBack(PROGRESS_TAG.NotNetwork, null)
 
                             );
 
@@ -527,7 +538,10 @@ namespace HotUpdate
                         tl = stream.Length;
                         iscp = FileUtil.Save(stream, savePath);
                         stream.Close();
-                        onSuccess();
+                        if (iscp)
+                            onSuccess();
+                        else
+                            onError(info_p);
                     }
                     else
                     {
