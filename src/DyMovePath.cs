@@ -54,7 +54,7 @@ public class DyMovePath : MonoBehaviour
 		if (IsGround)
         {
 			RaycastHit hit;
-			if (Physics.Raycast(target1, -Vector3.up, out hit, 100, 1 << LayerMask.NameToLayer("Ground")))
+			if (Physics.Raycast(target1 + new Vector3(transform.position.x, transform.position.y, transform.position.z), -Vector3.up, out hit, 100, 1 << LayerMask.NameToLayer("Ground")))
 			{
 				Target.position= hit.point;
 			}

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -30,7 +31,8 @@ public class ImageNum : MonoBehaviour {
 
     public virtual void SetNum(float num)
     {
-        SetNum(num.ToString());
+        // Always with a '.' and never in exponent form, whatever the device's culture.
+        SetNum(num.ToString("0.#######", CultureInfo.InvariantCulture));
     }
 
     public virtual void SetNum(string numStr)

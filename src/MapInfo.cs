@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using XLua;
 
@@ -98,8 +99,8 @@ public class MapInfo : MonoBehaviour {
 
     /// <summary>
     /// Both lists are replaced on every call, so earlier shelters and waters are lost. int.Parse
-    /// and float.Parse throw on missing or malformed values. float.Parse follows the current
-    /// culture's decimal separator.
+    /// and float.Parse throw on missing or malformed values. float.Parse reads a '.' decimal
+    /// separator whatever the current culture.
     /// </summary>
     public void CreateOrLoad () {
         shelters = new List<int> ();
@@ -109,9 +110,9 @@ public class MapInfo : MonoBehaviour {
             SceneInfo sceneInfo = JsonUtility.FromJson<SceneInfo> (mapInfoJson);
             int mapGridX = int.Parse (sceneInfo.mapGridX);
             int mapGridY = int.Parse (sceneInfo.mapGridY);
-            float mapGridSize = float.Parse (sceneInfo.mapGridSize);
-            float mapOffserX = float.Parse (sceneInfo.mapOffsetX);
-            float mapOffserY = float.Parse (sceneInfo.mapOffsetY);
+            float mapGridSize = float.Parse (sceneInfo.mapGridSize, CultureInfo.InvariantCulture);
+            float mapOffserX = float.Parse (sceneInfo.mapOffsetX, CultureInfo.InvariantCulture);
+            float mapOffserY = float.Parse (sceneInfo.mapOffsetY, CultureInfo.InvariantCulture);
 
             // Zero or negative sizes become 1, which keeps the % gridY in getGridYByIndex from
             // dividing by zero.
@@ -183,15 +184,15 @@ public class MapInfo : MonoBehaviour {
     }
 
     /// <summary>
-    /// The cast truncates toward zero. With gridSize 2, x = -1.5 relative to the origin still gives
-    /// column 0.
+    /// Rounds down. With gridSize 2, x = -1.5 relative to the origin gives column -1, outside the
+    /// grid.
     /// </summary>
     public int getGridXByWorldX (float x) {
-        return (int) ((x - transform.position.x) / gridSize);
+        return (int) Math.Floor ((x - transform.position.x) / gridSize);
     }
 
     public int getGridYByWorldZ (float z) {
-        return (int) ((z - transform.position.z) / gridSize);
+        return (int) Math.Floor ((z - transform.position.z) / gridSize);
     }
 
     /// <summary>

@@ -45,7 +45,9 @@ public class ParabolaObj : MonoBehaviour {
         for (int i = 0; i <= maxCount - 1; ++i)
         {
             currentTime += dTime;
-            cur_gravity = gravity * currentTime;
+            // The speed at the middle of the step, so each point lies on the parabola and the last
+            // one on endPos.
+            cur_gravity = gravity * (currentTime - 0.5f * dTime);
 
             float _currX = currentPos.x;
             float _currY = currentPos.y;

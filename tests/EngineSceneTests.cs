@@ -166,9 +166,8 @@ public class EngineSceneTests
         ParabolaObj parabola = arc.AddComponent<ParabolaObj>();
         parabola.DrawParabolaObj(Vector3.zero, new Vector3(10, 0, 5));
         Assert.Equal(25, line.positionCount);
-        Near(new Vector3(0.4f, 402.5f, 0.2f), line.GetPosition(0));   // one step out, rising
-        Assert.Equal(10f, line.GetPosition(24).x, 3);
-        Assert.Equal(5f, line.GetPosition(24).z, 3);
+        Near(new Vector3(0.4f, 420f, 0.2f), line.GetPosition(0));     // one step out, rising
+        Near(new Vector3(10, 0, 5), line.GetPosition(24), 0.01f);      // ends on the target
 
         IndicatorAngle indicator = new GameObject("ind").AddComponent<IndicatorAngle>();
         indicator.renders = new[] { new GameObject("a").AddComponent<MeshRenderer>(), new GameObject("b").AddComponent<MeshRenderer>() };

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -52,9 +53,14 @@ public class EngineTests
         Assert.Equal(3, map.getGridXByWorldX(map.getWorldXByGridX(3)));
         Assert.Equal(2, map.getGridXByWorldX(15));
         Assert.Equal(3, map.getGridYByWorldZ(27.9f));
-        Assert.Equal(0, map.getGridXByWorldX(8.5f));              // truncates toward zero
+        Assert.Equal(-1, map.getGridXByWorldX(8.5f));             // before the edge: outside
         Assert.Equal(13, map.getIndexByWorldXZ(15, 27));
         Assert.Equal(MapGridType.Walk_Unable, map.getGridInfoByWorldXZ(11, 22));
+
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");         // a comma decimal separator
+        try { Assert.Equal(1.5f, LoadMap("{\"mapGridX\":\"1\",\"mapGridY\":\"1\",\"mapGridSize\":\"1.5\",\"mapOffsetX\":\"0\",\"mapOffsetY\":\"0\"}").gridSize); }
+        finally { CultureInfo.CurrentCulture = culture; }
     }
 
     [Fact]
@@ -199,6 +205,17 @@ public class EngineTests
         Assert.Null(images[0].sprite);
 
         Assert.Throws<FormatException>(() => num.SetNum("1x"));
+
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");         // a comma decimal separator
+        try
+        {
+            num.SetNum(2.5f);
+            Assert.Equal(new[] { "n2", "n10", "n5" }, images.Take(3).Select(i => i.sprite.name));
+            num.SetNum(1e10f);                                         // no exponent form
+            Assert.Equal(11, Enumerable.Range(0, row.transform.childCount).Count(i => row.transform.GetChild(i).gameObject.activeSelf));
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
     }
 
     [Fact]
