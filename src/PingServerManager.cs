@@ -6,9 +6,12 @@ using Core;
 
 public class PingServerManager : PersistentSingleton<PingServerManager> {
 	/// <summary>
-	/// Each Ping maps to its callback. An entry stays here until its ping reports done.
+	/// Each Ping maps to its callback. An entry stays here until its ping reports done, or for
+	/// pingTimeout seconds, after which its callback gets time -1.
 	/// </summary>
 	private Dictionary<Ping, Action<string,int>> pingList = new Dictionary<Ping, Action<string,int>> ();
+	private Dictionary<Ping, float> pingStartTime = new Dictionary<Ping, float> ();
+	private float pingTimeout = 3f;
 	private ArrayList willRemovePing=new ArrayList();
 	private ArrayList willRemoveCallback=new ArrayList ();
 	public bool isPinging;
@@ -21,7 +24,7 @@ public class PingServerManager : PersistentSingleton<PingServerManager> {
 	public void progress ()
 	{
 		foreach (Ping ping in pingList.Keys) {
-			if (ping.isDone) {
+			if (ping.isDone || Time.unscaledTime - pingStartTime[ping] > pingTimeout) {
 				willRemovePing.Add (ping);
 				willRemoveCallback.Add (pingList[ping]);
 			}
@@ -34,11 +37,13 @@ public class PingServerManager : PersistentSingleton<PingServerManager> {
 			pingCallback (removePing.ip,removePing.time);
 			removePing.DestroyPing ();
 			pingList.Remove (removePing);
+			pingStartTime.Remove (removePing);
 		}
 		if(willRemovePing.Count>0){
 			XDebug.Log("ping 清理：");
 			willRemovePing.Clear ();
 			willRemoveCallback.Clear ();
+			isPinging = pingList.Count > 0;
 		}
 		
 	}
@@ -52,6 +57,7 @@ public class PingServerManager : PersistentSingleton<PingServerManager> {
 		// Every new Ping is a distinct key, so the same ip can be pinged again while an earlier
 		// ping is pending.
 		pingList.Add (ping, callback);
+		pingStartTime.Add (ping, Time.unscaledTime);
 	}
 		
 

@@ -166,5 +166,9 @@ public class ServiceTests
         Host.Frames(3);
         got.Sort();
         Assert.Equal(new[] { "a 127.0.0.1 True", "b 127.0.0.1 True", "c 127.0.0.1 True" }, got);
+
+        PingServerManager.Instance.pingServer("unanswered.invalid", (ip, ms) => got.Add(ip + " " + ms));
+        Host.Frames(100);                                              // over 3 s with no answer
+        Assert.Equal("unanswered.invalid -1", got[3]);
     }
 }

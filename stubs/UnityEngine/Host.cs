@@ -44,6 +44,7 @@ namespace UnityEngine
             Time.deltaTime = FrameTime * Time.timeScale;
             clock += Time.deltaTime;
             Time.time = (float)clock;
+            Time.unscaledTime += FrameTime;
             Time.frameCount++;
             Action[] due = answers.ToArray();
             answers.Clear();
@@ -89,7 +90,7 @@ namespace UnityEngine
             pending.Clear();
             answers.Clear();
             clock = 0;
-            Time.time = Time.deltaTime = 0;
+            Time.time = Time.unscaledTime = Time.deltaTime = 0;
             Time.frameCount = 0;
             Time.timeScale = 1;
             Axes.Clear(); Buttons.Clear(); ButtonsDown.Clear(); ButtonsUp.Clear(); Keys.Clear(); KeysDown.Clear(); KeysUp.Clear();
