@@ -34,11 +34,6 @@ public class TouchManager{
 	//处理触摸事件    响应事件
 	private void ProcessTouch() {
 
-		// Touches over UI are dropped entirely. That includes an Ended over UI after a Began
-		// elsewhere, so Lua may never see that end.
-		if (EventSystem.current != null && EventSystem.current.IsPointerOverGameObject()) {
-			return;
-		}
 		// Stationary and Canceled phases fall to default, so a canceled touch sends no end.
 		int touchCount = GetTouchCount();
 		//没有触摸 直接返回
@@ -48,6 +43,11 @@ public class TouchManager{
 		}
 		//获取触摸操作
 		Touch touch = Input.GetTouch(0);
+		// Touches over UI are dropped entirely. That includes an Ended over UI after a Began
+		// elsewhere, so Lua may never see that end.
+		if (EventSystem.current != null && EventSystem.current.IsPointerOverGameObject(touch.fingerId)) {
+			return;
+		}
 		//监测手指是否正在移动（发动生成和结束）
 		switch (touch.phase)
 		{

@@ -139,8 +139,8 @@ public class LuaTests
             Host.Frame();
             Host.Touches[0] = new Touch { position = new Vector2(13, 27), phase = TouchPhase.Ended };
             Host.Frame();
-            Host.PointerOverUI = true;
-            Host.Touches[0] = new Touch { position = new Vector2(1, 1), phase = TouchPhase.Began };
+            Host.PointersOverUI.Add(3);
+            Host.Touches[0] = new Touch { fingerId = 3, position = new Vector2(1, 1), phase = TouchPhase.Began };
             Host.Frame();
             Host.Focus(false);
             Host.Pause(true);

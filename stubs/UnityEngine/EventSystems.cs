@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the event system (UnityEngine.EventSystems). The host part plays the
-// input module: it calls the handlers, or ExecuteEvents.Execute, and sets Host.PointerOverUI.
+// input module: it calls the handlers, or ExecuteEvents.Execute, and sets Host.PointersOverUI.
 using System;
 
 namespace UnityEngine.EventSystems
@@ -11,7 +11,7 @@ namespace UnityEngine.EventSystems
         private void OnEnable() { if (current == null) current = this; }
         private void OnDisable() { if (current == this) current = null; }
 
-        public bool IsPointerOverGameObject() { return Host.PointerOverUI; }
+        public bool IsPointerOverGameObject(int pointerId) { return Host.PointersOverUI.Contains(pointerId); }
     }
 
     public class BaseEventData

@@ -10,7 +10,7 @@
 //   Host.Buttons / ButtonsDown / ButtonsUp, Host.Keys / KeysDown / KeysUp
 //                           names held, gone down or up; the Down and Up sets last one frame
 //   Host.Touches            Input.touchCount and Input.GetTouch
-//   Host.PointerOverUI      what EventSystem.current.IsPointerOverGameObject() answers
+//   Host.PointersOverUI     the pointer (finger) ids EventSystem.current.IsPointerOverGameObject(id) answers true for
 //   Screen.width, Screen.height
 using System;
 using System.Collections;
@@ -29,7 +29,7 @@ namespace UnityEngine
         public static readonly HashSet<string> Buttons = new HashSet<string>(), ButtonsDown = new HashSet<string>(), ButtonsUp = new HashSet<string>();
         public static readonly HashSet<string> Keys = new HashSet<string>(), KeysDown = new HashSet<string>(), KeysUp = new HashSet<string>();
         public static readonly List<Touch> Touches = new List<Touch>();
-        public static bool PointerOverUI;
+        public static readonly HashSet<int> PointersOverUI = new HashSet<int>();
 
         internal static readonly List<GameObject> scene = new List<GameObject>();
         internal static double clock;
@@ -95,7 +95,7 @@ namespace UnityEngine
             Time.timeScale = 1;
             Axes.Clear(); Buttons.Clear(); ButtonsDown.Clear(); ButtonsUp.Clear(); Keys.Clear(); KeysDown.Clear(); KeysUp.Clear();
             Touches.Clear();
-            PointerOverUI = false;
+            PointersOverUI.Clear();
             EventSystem.current = null;
             OpenedUrls.Clear();
             Screenshots.Clear();
