@@ -12,10 +12,12 @@ public class CallNativeUtil : PersistentSingleton<CallNativeUtil>
     {
         XDebug.Log("调用获取区域方法");
         // The static currentActivity field of UnityPlayer gives the running activity.
-        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"); //得到java对象
-        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-        string locale_info = jo.Call<String>("u3d_getinfo");
-        XDebug.Log("c#(java)返回本地：" + locale_info);
-        return locale_info;
+        using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) //得到java对象
+        using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+        {
+            string locale_info = jo.Call<String>("u3d_getinfo");
+            XDebug.Log("c#(java)返回本地：" + locale_info);
+            return locale_info;
+        }
     }
 }

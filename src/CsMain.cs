@@ -53,11 +53,13 @@ public class CsMain : MonoBehaviour
         {
             filepath = Application.streamingAssetsPath + "/" + (tmp_str.Replace('.','/')) + ".lu";
 
-            WWW tmp_www =  new WWW(filepath);
-            while(!tmp_www.isDone)
-                Thread.Sleep(1);
+            using (WWW tmp_www =  new WWW(filepath))
+            {
+                while(!tmp_www.isDone)
+                    Thread.Sleep(1);
 
-            return tmp_www.bytes;
+                return tmp_www.bytes;
+            }
         }
     }
 

@@ -11,7 +11,8 @@ public class WebNotice : PersistentSingleton<WebNotice> {
 	/// The page's messages reach the callback as a path plus a Lua table of their string arguments.
 	/// </summary>
 	public void openNotice(int x,int y,int w, int h, string url,Action<string,LuaTable> callback){
-		
+		// A notice still open is closed first, so its view is not left behind.
+		closeNotice();
 		webViewGO = new GameObject ("UniWebView");
 		webView = webViewGO.AddComponent<UniWebView>();
 		webView.OnPageFinished += (web_view, statusCode, web_url) => {

@@ -293,10 +293,11 @@ namespace UnityEngine
 
     // No Java VM here. The one Java object the project reaches is UnityPlayer's currentActivity,
     // whose u3d_getinfo answers this machine's culture name in place of the device locale.
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         private readonly string className;
         public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+        public void Dispose() { }   // no Java reference to release here
 
         public T GetStatic<T>(string fieldName)
         {

@@ -13,7 +13,7 @@ namespace UnityEngine
 {
     // A local path or file:// URL is read at once; http(s) is fetched in the background. A coroutine
     // that yields it resumes once it is done. On failure error is set and bytes and text are empty.
-    public class WWW
+    public class WWW : IDisposable
     {
         private static readonly HttpClient client = new HttpClient();
         private volatile bool done;
@@ -66,6 +66,7 @@ namespace UnityEngine
             done = true;
         }
 
+        public void Dispose() { }   // nothing native to release here
         public bool isDone { get { return done; } }
         public float progress { get { return prog; } }
         public string error { get { return done ? err : null; } }
