@@ -5,8 +5,7 @@ using UnityEngine;
 using XLua;
 
 /// <summary>
-/// Cell values kept in MapInfo.gridInfo. CreateOrLoad writes the literals 2 and 1 for these, so the
-/// numbers must not change.
+/// Cell values kept in MapInfo.gridInfo.
 /// </summary>
 public class MapGridType {
     public const int Walk_Able = 0;
@@ -111,8 +110,8 @@ public class MapInfo : MonoBehaviour {
             int mapGridX = int.Parse (sceneInfo.mapGridX);
             int mapGridY = int.Parse (sceneInfo.mapGridY);
             float mapGridSize = float.Parse (sceneInfo.mapGridSize, CultureInfo.InvariantCulture);
-            float mapOffserX = float.Parse (sceneInfo.mapOffsetX, CultureInfo.InvariantCulture);
-            float mapOffserY = float.Parse (sceneInfo.mapOffsetY, CultureInfo.InvariantCulture);
+            float mapOffsetX = float.Parse (sceneInfo.mapOffsetX, CultureInfo.InvariantCulture);
+            float mapOffsetY = float.Parse (sceneInfo.mapOffsetY, CultureInfo.InvariantCulture);
 
             // Zero or negative sizes become 1, which keeps the % gridY in getGridYByIndex from
             // dividing by zero.
@@ -120,7 +119,7 @@ public class MapInfo : MonoBehaviour {
             gridY = mapGridY > 0 ? mapGridY : 1;
             gridSize  = mapGridSize > 0 ? mapGridSize : 1;
             // The config's Y offset is the world Z axis.
-            transform.position = new Vector3 (mapOffserX, 0, mapOffserY);
+            transform.position = new Vector3 (mapOffsetX, 0, mapOffsetY);
             // Must run after the sizes are set and before cells are marked, because it reallocates
             // gridInfo.
             Create ();
@@ -129,7 +128,7 @@ public class MapInfo : MonoBehaviour {
                     int index = int.Parse (sceneInfo.unableGrids[i]);
                     int gridY = getGridYByIndex (index);
                     int gridX = getGridXByIndex (index);
-                    gridInfo[gridY][gridX] = 2;
+                    gridInfo[gridY][gridX] = MapGridType.Walk_Unable;
                 }
             }
             // Grass is applied after blocked cells, so a cell listed in both ends up as grass. An
@@ -139,7 +138,7 @@ public class MapInfo : MonoBehaviour {
                     int index = int.Parse (sceneInfo.grassGrids[i]);
                     int gridY = getGridYByIndex (index);
                     int gridX = getGridXByIndex (index);
-                    gridInfo[gridY][gridX] = 1;
+                    gridInfo[gridY][gridX] = MapGridType.Grass;
                 }
             }
             if (sceneInfo.shelters != null) {
@@ -265,7 +264,7 @@ public class MapInfo : MonoBehaviour {
         for (int j = 0; j < gridY; j++) {
             gridInfo[j] = new int[gridX];
             for (int i = 0; i < gridX; i++) {
-                gridInfo[j][i] = 0;
+                gridInfo[j][i] = MapGridType.Walk_Able;
             }
         }
     }

@@ -45,10 +45,10 @@ namespace PathFinder {
         public Vector2 nextPathPoint() {
             if (mPathPoint > 0) {
                 --mPathPoint;
-                return (mPathList[mPathPoint]);
+                return mPathList[mPathPoint];
             }
 
-            return new Vector2( - 1, -1);
+            return new Vector2(-1, -1);
         }
 
         protected void DoPath(Vector2 startPoint, Vector2 endPoint) {
@@ -74,7 +74,7 @@ namespace PathFinder {
         /// returned even though it may be blocked.
         /// </summary>
         protected Vector2 getWalkablePoint(int sx, int sy, int ex, int ey) {
-            if (!(context.isWalkable(ex, ey))) {
+            if (!context.isWalkable(ex, ey)) {
                 if (ey <= sy) {
                     while (ey <= sy) {
                         ++ey;

@@ -35,8 +35,7 @@ namespace PathFinder {
             Vector2 grid = pathFinder.nextPathPoint();
             // An exhausted path gives (-1, -1), returned as it is.
             if (grid.x == -1 && grid.y == -1) return grid;
-            Vector2 pos = new Vector2(mapInfo.getWorldXByGridX((int) grid.x), mapInfo.getWorldZByGridY((int) grid.y));
-            return pos;
+            return new Vector2(mapInfo.getWorldXByGridX((int) grid.x), mapInfo.getWorldZByGridY((int) grid.y));
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using PathFinder;
-using BJ;
 
 namespace PathFinder {
     public class PathTest : MonoBehaviour {
@@ -11,13 +10,13 @@ namespace PathFinder {
         /// Walkable, grass and out-of-grid (-1) cells all pass here.
         /// </summary>
         public bool isWalkable(int x, int y) {
-            return mapInfo.getGridInfo(x, y) <= 1;
+            return mapInfo.getGridInfo(x, y) <= MapGridType.Grass;
         }
 
         void Start() {
             mapInfo = FindObjectOfType<MapInfo>();
             // These are world coordinates, converted to cells by PathManager.
-            BJ.Singleton<PathManager>.Instance.findPath(0, 0, 10,10);
+            PathManager.Instance.findPath(0, 0, 10,10);
         }
 
         void Update() {

@@ -61,7 +61,7 @@ namespace PathFinder {
         /// </summary>
         private int getStepCountOnLeft(int sx, int sy, int dx, int dy) {
             int ldirection = PathFiner.getDirection(sx, sy, dx, dy);
-            int sstep = sx;
+            int stepx = sx;
             int stepy = sy;
             int nextx = -1;
             int nexty = -1;
@@ -69,12 +69,12 @@ namespace PathFinder {
             while ((nextx != dx || nexty != dy) && count < 100) {
                 // Indexes 8–15 wrap back to 0–7. After 8 turns without a step, it gives up.
                 int d = ldirection % 8;
-                nextx = sstep + X_ADVANCE_AT[d];
+                nextx = stepx + X_ADVANCE_AT[d];
                 nexty = stepy + Y_ADVANCE_AT[d];
                 if (context.isWalkable(nextx, nexty)) {
-                    sstep = nextx;
+                    stepx = nextx;
                     stepy = nexty;
-                    ldirection = PathFiner.getDirection(sstep, stepy, dx, dy);
+                    ldirection = PathFiner.getDirection(stepx, stepy, dx, dy);
                 } else {
                     ++ldirection;
                     if (ldirection > 15) {
@@ -91,7 +91,7 @@ namespace PathFinder {
         /// </summary>
         private int getStepCountOnRight(int sx, int sy, int dx, int dy) {
             int ldirection = PathFiner.getDirection(sx, sy, dx, dy);
-            int sstep = sx;
+            int stepx = sx;
             int stepy = sy;
 
             int nextx = -1;
@@ -101,12 +101,12 @@ namespace PathFinder {
             while ((nextx != dx || nexty != dy) && count < 100) {
                 int d = ldirection;
                 if (d < 0)d += 8;
-                nextx = sstep + X_ADVANCE_AT[d];
+                nextx = stepx + X_ADVANCE_AT[d];
                 nexty = stepy + Y_ADVANCE_AT[d];
                 if (context.isWalkable(nextx, nexty)) {
-                    sstep = nextx;
+                    stepx = nextx;
                     stepy = nexty;
-                    ldirection = PathFiner.getDirection(sstep, stepy, dx, dy);
+                    ldirection = PathFiner.getDirection(stepx, stepy, dx, dy);
                 } else {
                     --ldirection;
                     if (ldirection < -8) {
@@ -131,12 +131,12 @@ namespace PathFinder {
                 return direction;
             }
 
-            int leftteps = getStepCountOnLeft(sx, sy, dx, dy);
+            int leftsteps = getStepCountOnLeft(sx, sy, dx, dy);
             int rightsteps = getStepCountOnRight(sx, sy, dx, dy);
-            if (leftteps == rightsteps && rightsteps == MAX_VALUE) {
+            if (leftsteps == rightsteps && rightsteps == MAX_VALUE) {
                 //  路没有选择项。
                 return -1;
-            } else if (leftteps < rightsteps) {
+            } else if (leftsteps < rightsteps) {
                 // i = 0 retests the blocked direct step before turning.
                 for (int i = 0; i < 8; ++i) {
                     int d = (direction + i) % 8;
