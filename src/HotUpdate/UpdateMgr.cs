@@ -128,25 +128,23 @@ namespace HotUpdate
         private void check_install(System.Action checkCallback)
         {
             string instPath = FileUtil.GetWritePath("_inst");
-            Core.PersistentSingleton<Core.Resource.FileHandleSample>.Instance.readFileStringAboutReadOnly("v/version.txt", (object ver) =>
+            FileHandleSample.Instance.readFileStringAboutReadOnly("v/version.txt", (object ver) =>
                 {
 
                     if (File.Exists(instPath))
                     {
                         XDebug.Log("读出安装版本号");
-                        Core.PersistentSingleton<Core.Resource.FileHandleSample>.Instance.readFileStringAboutWrite("_inst", (object instVer) =>
+                        FileHandleSample.Instance.readFileStringAboutWrite("_inst", (object instVer) =>
                             {
                                 XDebug.Log("版本ver, instVer：" + ver + " - " + instVer);
                                 if (string.Compare(ver.ToString(), instVer.ToString(), StringComparison.Ordinal) != 0)
                                 {
-                                    string string_store = "win";
-                                    string_store = AppConst.getSystemType();
-                                    Core.Resource.FileUtil.deleteDirs(string_store);
-                                    Core.Resource.FileUtil.deleteDirs("brarevel");
-                                    Core.Resource.FileUtil.deleteDirs("v");
+                                    FileUtil.deleteDirs(AppConst.getSystemType());
+                                    FileUtil.deleteDirs("brarevel");
+                                    FileUtil.deleteDirs("v");
 
                                     string str_inst_ver = (string)ver;
-                                    Core.Resource.FileUtil.Save(str_inst_ver.ToCharArray(), "_inst");
+                                    FileUtil.Save(str_inst_ver.ToCharArray(), "_inst");
                                     XDebug.Log("可写目录版本清理，直接写入安装版本号");
                                 }
 
@@ -156,15 +154,13 @@ namespace HotUpdate
                     }
                     else
                     {
-                        string string_store1 = "win";
-                        string_store1 = AppConst.getSystemType();
-                        Core.Resource.FileUtil.deleteDirs(string_store1);
-                        Core.Resource.FileUtil.deleteDirs("brarevel");
-                        Core.Resource.FileUtil.deleteDirs("v");
+                        FileUtil.deleteDirs(AppConst.getSystemType());
+                        FileUtil.deleteDirs("brarevel");
+                        FileUtil.deleteDirs("v");
 
                         string str_inst_ver = (string)ver;
                         XDebug.Log("版本v：" + str_inst_ver);
-                        Core.Resource.FileUtil.Save(str_inst_ver.ToCharArray(), "_inst");
+                        FileUtil.Save(str_inst_ver.ToCharArray(), "_inst");
                         XDebug.Log("可写目录版本清理，直接写入安装版本号");
                         checkCallback();
                     }
@@ -356,8 +352,7 @@ namespace HotUpdate
         private void checkRemoteCsharpVersion(System.Action callback)
         {
 
-            System.Action<string> verOnSuccess = null;
-            verOnSuccess = (string result) =>
+            System.Action<string> verOnSuccess = (string result) =>
                 {
                     XDebug.Log("最需求低版本：：：：：" + result);
                     AppConst.miniVersion = result;
@@ -472,7 +467,6 @@ namespace HotUpdate
             HttpRequestManager.GetInstance().Get(info.url + getUrlTimeVersion(), (RequestState req) =>
                 {
                     MemoryStream stream = new MemoryStream(req.bytes.ToArray());
-                    long tl = stream.Length;
                     StreamReader reader = new StreamReader(stream, Encoding.UTF8);
                     string text = reader.ReadToEnd();
                     onSuccess(text);
@@ -517,13 +511,11 @@ namespace HotUpdate
                 {
                     DownloadInfo info_p = (DownloadInfo)req.userData;
 
-                    bool iscp = false;
-                    long tl = 0;
                     MemoryStream stream = new MemoryStream();
                     stream.Write(req.bytes.ToArray(), 0, req.bytes.Count);
                     stream.Position = 0;
                     req.bytes.Clear();
-                    string m = Core.Resource.Utils.Md5(stream);
+                    string md5 = Utils.Md5(stream);
 
                     string savePath = info_p.filePath.Replace(info_p.md5, string.Empty);
                     if (!isInsideWriteDir(savePath))
@@ -532,13 +524,12 @@ namespace HotUpdate
                         Debug.Log("下载文件路径无效:" + info_p.filePath);
                         onError(info_p);
                     }
-                    else if (string.Compare(m, info_p.md5, StringComparison.Ordinal) == 0)
+                    else if (string.Compare(md5, info_p.md5, StringComparison.Ordinal) == 0)
                     {
                         stream.Position = 0;
-                        tl = stream.Length;
-                        iscp = FileUtil.Save(stream, savePath);
+                        bool saved = FileUtil.Save(stream, savePath);
                         stream.Close();
-                        if (iscp)
+                        if (saved)
                             onSuccess();
                         else
                             onError(info_p);
@@ -563,11 +554,11 @@ namespace HotUpdate
 
                     if (req.wwwResponse != null)
                     {
-                        DownloadInfo _in = (DownloadInfo)req.userData;
-                        long curPrg = (long)(_in.contentSize * req.wwwResponse.progress);
-                        if (curPrg > _in.contentSize)
-                            curPrg = _in.contentSize;
-                        onProgress(req, curPrg, _in.contentSize);
+                        DownloadInfo info_p = (DownloadInfo)req.userData;
+                        long curPrg = (long)(info_p.contentSize * req.wwwResponse.progress);
+                        if (curPrg > info_p.contentSize)
+                            curPrg = info_p.contentSize;
+                        onProgress(req, curPrg, info_p.contentSize);
                     }
                 }
             , info
