@@ -17,6 +17,6 @@ public class CameraFacingBillboard : MonoBehaviour {
 	void Update () {
         transform.LookAt(transform.position
                                   + target.rotation * Vector3.back,
-                        target.transform.rotation * Vector3.up);
+                        target.rotation * Vector3.up);
     }
 }

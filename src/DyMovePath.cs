@@ -46,7 +46,7 @@ public class DyMovePath : MonoBehaviour
 			return;
 		}
 		// Path points are offsets from this object's position.
-		target2 += new Vector3(transform.position.x,transform.position.y,transform.position.z);
+		target2 += transform.position;
 		Target.LookAt(target2);
 		// Only yaw is kept, so the target stays upright.
 		Target.rotation = Quaternion.Euler (0,Target.rotation.eulerAngles.y,0);
@@ -54,14 +54,14 @@ public class DyMovePath : MonoBehaviour
 		if (IsGround)
         {
 			RaycastHit hit;
-			if (Physics.Raycast(target1 + new Vector3(transform.position.x, transform.position.y, transform.position.z), -Vector3.up, out hit, 100, 1 << LayerMask.NameToLayer("Ground")))
+			if (Physics.Raycast(target1 + transform.position, -Vector3.up, out hit, 100, 1 << LayerMask.NameToLayer("Ground")))
 			{
 				Target.position= hit.point;
 			}
         }
         else
         {
-            Target.position = target1 + new Vector3(transform.position.x, transform.position.y, transform.position.z);
+            Target.position = target1 + transform.position;
 		}
 	}
 			

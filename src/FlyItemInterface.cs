@@ -27,8 +27,7 @@ public class FlyItemInterface : MonoBehaviour {
         if (o != null && o.Length > 0) {
             // Only the first Lua return value counts: true hides every hideObjs entry. Nothing
             // here shows them again.
-            bool bo = Convert.ToBoolean(o[0]);
-            if (bo) {
+            if (Convert.ToBoolean(o[0])) {
                 if (hideObjs != null) {
                     for (int i = 0; i < hideObjs.Length; i++) {
                         hideObjs[i].SetActive(false);

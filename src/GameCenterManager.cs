@@ -24,11 +24,7 @@ public class GameCenterManager : PersistentSingleton<GameCenterManager> {
 		XDebug.Log("gamecenter 授权： "+success);
 		// On success nothing is reported here. The callback waits for one of the verify methods
 		// below.
-		if(success){
-			
-			string aa  = "UserName:" + Social.localUser.userName + "\nUser ID:" + Social.localUser.id + " \nIsUnderage: " + Social.localUser.underage;
-
-		}else{
+		if(!success){
 			if(loginCallBack!=null){
 				loginCallBack(false,"授权失败");
 				loginCallBack=null;

@@ -48,9 +48,9 @@ public class ImageNum : MonoBehaviour {
         {
             numImages.Add(baseNumImage);
         }
-        int i = numStr.Length;
-        int[] numIndex = new int[i];
-        for (int index = 0; index < i; index++)
+        int length = numStr.Length;
+        int[] numIndex = new int[length];
+        for (int index = 0; index < length; index++)
         {
             string str = numStr[index] + string.Empty;
             if (str.Equals("."))
@@ -76,12 +76,12 @@ public class ImageNum : MonoBehaviour {
             }
         }
         // The pool only grows. Images left over from longer numbers are hidden, never destroyed.
-        if (i > numImages.Count)
+        if (length > numImages.Count)
         {
-            int k = i - numImages.Count;
+            int k = length - numImages.Count;
             for (int pos = 0; pos < k; pos++)
             {
-                Image img = GameObject.Instantiate<Image>(baseNumImage).GetComponent<Image>();
+                Image img = GameObject.Instantiate<Image>(baseNumImage);
                 img.transform.parent = baseNumImage.transform.parent;
                 img.transform.localScale = baseNumImage.transform.localScale;
                 img.transform.localPosition = Vector3.zero;

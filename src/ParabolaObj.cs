@@ -49,20 +49,10 @@ public class ParabolaObj : MonoBehaviour {
             // one on endPos.
             cur_gravity = gravity * (currentTime - 0.5f * dTime);
 
-            float _currX = currentPos.x;
-            float _currY = currentPos.y;
-            float _currZ = currentPos.z;
+            currentPos += speed * dTime;
+            currentPos.y += cur_gravity * dTime;
 
-            _currX += speed.x * dTime;
-            _currY += speed.y * dTime;
-            _currZ += speed.z * dTime;
-            _currY = _currY + cur_gravity * dTime;
-
-            line.SetPosition(i, new Vector3(_currX, _currY, _currZ));
-
-            currentPos.x = _currX;
-            currentPos.y = _currY;
-            currentPos.z = _currZ;
+            line.SetPosition(i, currentPos);
         }
     }
 

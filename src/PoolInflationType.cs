@@ -5,9 +5,6 @@ using UnityEngine;
 /// </summary>
 public enum PoolInflationType
 {
-    /// <summary>
-    /// default(int) is 0, so INCREMENT = 0 and DOUBLE = 1.
-    /// </summary>
-    INCREMENT = default(int),
-    DOUBLE = PoolInflationType.INCREMENT + 1,
+    INCREMENT = 0,
+    DOUBLE = 1,
 }

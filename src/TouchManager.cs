@@ -68,10 +68,7 @@ public class TouchManager{
 
 	//获取触摸点数量
 	public int GetTouchCount() {
-		int touchCount = 0;
-		touchCount = Input.touchCount;
-
-		return touchCount;
+		return Input.touchCount;
 	}
 
 	//开始触摸

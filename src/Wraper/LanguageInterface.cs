@@ -32,8 +32,7 @@ namespace Wraper {
             // and later lanID changes are not applied.
             if (lable && lanID > 0)
             {
-                string _txt = GetLanguageByID(lanID);
-                lable.text = _txt;
+                lable.text = GetLanguageByID(lanID);
             }
         }
 
@@ -42,8 +41,7 @@ namespace Wraper {
             if (luaGlobalFun_getLanguageStr != null) {
                 object[] o = luaGlobalFun_getLanguageStr.Call(lanID);
                 if (o != null && o.Length > 0) {
-                    string s = Convert.ToString(o[0]);
-                    return s;
+                    return Convert.ToString(o[0]);
                 }
             }
             // If the function is missing or returns nothing, the result is an empty string, so the
@@ -56,8 +54,7 @@ namespace Wraper {
             if (luaGlobalFun_getLanguageName != null) {
                 object[] o = luaGlobalFun_getLanguageName.Call(lanID);
                 if (o != null && o.Length > 0) {
-                    string s = Convert.ToString(o[0]);
-                    return s;
+                    return Convert.ToString(o[0]);
                 }
             }
             return string.Empty;

@@ -31,8 +31,7 @@ namespace Wraper
             // this, and it runs only once.
             if (spriteMap && lanID > 0)
             {
-                string _txt = GetLanguageByID(lanID);
-                spriteMap.SetSpriteByID(_txt);
+                spriteMap.SetSpriteByID(GetLanguageByID(lanID));
             }
         }
 
@@ -43,8 +42,7 @@ namespace Wraper
                 object[] o = luaGlobalFun_getLanguageStr.Call(lanID);
                 if (o != null && o.Length > 0)
                 {
-                    string s = Convert.ToString(o[0]);
-                    return s;
+                    return Convert.ToString(o[0]);
                 }
             }
             // Returns an empty string when the function is missing or returns nothing, and that
@@ -59,8 +57,7 @@ namespace Wraper
                 object[] o = luaGlobalFun_getLanguageName.Call(lanID);
                 if (o != null && o.Length > 0)
                 {
-                    string s = Convert.ToString(o[0]);
-                    return s;
+                    return Convert.ToString(o[0]);
                 }
             }
             return string.Empty;
