@@ -43,15 +43,15 @@ public class CsMain : MonoBehaviour
 
     public byte[] loader(ref string filepath)
     {   
-        string tmp_str = filepath;
-        filepath = Application.persistentDataPath + "/" + (tmp_str.Replace('.','/')) + ".lu";
-        if (File.Exists(filepath) && tmp_str.IndexOf("HotConfig") == -1)
+        string moduleName = filepath;
+        filepath = Application.persistentDataPath + "/" + (moduleName.Replace('.','/')) + ".lu";
+        if (File.Exists(filepath) && moduleName.IndexOf("HotConfig") == -1)
         { 
            return File.ReadAllBytes(filepath);
         }
         else
         {
-            filepath = Application.streamingAssetsPath + "/" + (tmp_str.Replace('.','/')) + ".lu";
+            filepath = Application.streamingAssetsPath + "/" + (moduleName.Replace('.','/')) + ".lu";
 
             using (WWW tmp_www =  new WWW(filepath))
             {
