@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using Wraper;
 using Xunit;
 
-// Jobs 17, 19, 20, 22 and 23 through the engine stand-in.
+// Fades, input and quality, scene components, file helpers and the device locale through the engine stand-in.
 public class EngineSceneTests
 {
     static void Near(Vector3 expected, Vector3 actual, float tolerance = 1e-3f)

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using Wraper;
 using Xunit;
 
-// Jobs 4, 7, 8 and 10: the project's components run through the engine stand-in as Unity runs them.
+// The project's components run through the engine stand-in as Unity runs them.
 public class EngineTests
 {
     // The scene's part: an inactive object gets its component and fields, then is activated (Awake).

@@ -13,7 +13,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 3: UpdateUI.Start -> UpdateMgr.startUpdate against an HTTP server of the test's own on 127.0.0.1.
+// UpdateUI.Start -> UpdateMgr.startUpdate against an HTTP server of the test's own on 127.0.0.1.
 public class HotUpdateTests : IDisposable
 {
     readonly Dictionary<string, string> served = new Dictionary<string, string>();
