@@ -161,7 +161,7 @@ public class ServiceTests
         while (got.Count < 3 && sw.ElapsedMilliseconds < 10000)
         {
             Host.Frame();
-            Thread.Sleep(5);
+            Thread.Sleep((int)(Host.FrameTime * 1000) + 1);            // frames no faster than real time, so the 3 s timeout is real
         }
         Host.Frames(3);
         got.Sort();
